@@ -58,8 +58,9 @@ public static class Scenes
 		view.AddComponent<Camera>();
 		view.AddComponent<CameraFollow>();
 
-		// Above the fourth pie of the first row, which lies along the bottom of the view.
-		GameObject player = Make("player", null, Camera.main.ScreenToWorldPoint(Vector3.zero).x + 3.3f, -3);
+		// Above the fourth pie of the first row, which lies along the bottom of the view, and below
+		// the coins of the second.
+		GameObject player = Make("player", null, Camera.main.ScreenToWorldPoint(Vector3.zero).x + 3.3f, -3.5f);
 		player.tag = "Player";
 		SpriteRenderer look = player.AddComponent<SpriteRenderer>();
 		look.sprite = Art("player");

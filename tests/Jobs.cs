@@ -78,6 +78,7 @@ public class Jobs
 		Play.Until(() => !Play.Player.activeSelf);
 		Play.Until(() => Play.Player.activeSelf);
 		Assert.Equal(9.75f, Play.Controller.rb.velocity.y);
+		Assert.Equal("bounce", SoundManager.instance.source.oneShots.Last().name);
 		Program.Run("wait 60");
 		int distance = GameManager.instance.distance;
 		Assert.True(distance > 10);

@@ -13,9 +13,9 @@ namespace UnityEngine
 	// A box; a trigger, as all of the game's colliders are.
 	public class Collider2D : Behaviour
 	{
-		public Vector2 size = new Vector2(1, 1), offset;
+		public Vector2 size = new Vector2(1, 1);
 
-		public Bounds bounds => new Bounds(transform.position + new Vector3(offset.x, offset.y), size);
+		public Bounds bounds => new Bounds(transform.position, size);
 
 		internal bool Overlaps(Collider2D other)
 		{

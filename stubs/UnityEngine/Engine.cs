@@ -137,7 +137,7 @@ namespace UnityEngine
 	{
 		public static int loadedLevel => Engine.loadedLevel;
 
-		// Asked for during a frame, the load happens at its end.
+		// The load happens at the end of the frame, or of the next one when asked for between frames.
 		public static void LoadLevel(int index) => Engine.pending = index;
 
 		public static void LoadLevel(string name) => Engine.pending = Engine.scenes.FindIndex(s => s.name == name);
