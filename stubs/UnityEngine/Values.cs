@@ -16,16 +16,13 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 	}
 
-	public struct Color
-	{
-		public float r, g, b, a;
-	}
+	// Nothing reads a colour: there is no renderer.
+	public struct Color { }
 
 	public struct Color32
 	{
-		byte r, g, b, a;
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color(Color32 c) => new Color { r = c.r / 255f, g = c.g / 255f, b = c.b / 255f, a = c.a / 255f };
+		public Color32(byte r, byte g, byte b, byte a) { }
+		public static implicit operator Color(Color32 c) => new Color();
 	}
 
 	// An axis-aligned box in the plane.
