@@ -268,6 +268,9 @@ public class ObjectPooling : MonoBehaviour {
 									break;
 									case 1:
 										genedPie = GetRedPie ();
+										if (genedPie == null) {
+											genedPie = GetPie ();
+										}
 									break;
 								}
 
@@ -298,7 +301,7 @@ public class ObjectPooling : MonoBehaviour {
 								GameObject tempCoin=GetCoin ();
 
 								if(tempCoin==null){
-									return;
+									break;
 								}
 
 								tempCoin.transform.position = new Vector3 (genedPie.transform.position.x, genedPie.transform.position.y-0.5f , 0);

@@ -264,10 +264,9 @@ public class Pie : MonoBehaviour {
 
 			} 
 
+			SoundManager.instance.source.PlayOneShot (SoundManager.instance.effectClip[0]);
 
 		}
-
-		SoundManager.instance.source.PlayOneShot (SoundManager.instance.effectClip[0]);
 
 	}
 

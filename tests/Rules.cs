@@ -92,6 +92,17 @@ public class Rules
 			else red |= pies.Contains("red pie");
 		}
 		Assert.True(red);
+		// With no free coin, a row rolling for one is still laid and the next goes 3 units higher.
+		float last = float.NaN;
+		for (int row = 0; row < 10; row++)
+		{
+			Play.Clear();
+			ObjectPooling.instance.pooledCoin.ForEach(c => c.SetActive(true));
+			ObjectPooling.instance.GenPie();
+			float y = ObjectPooling.instance.poopedGreenPie.First(p => p.activeSelf).transform.position.y;
+			if (row > 0) Assert.Equal(last + 3, y, 3);
+			last = y;
+		}
 	}
 
 	static bool Green(GameObject pie) => pie.GetComponent<SpriteRenderer>().sprite.name == "green pie";
