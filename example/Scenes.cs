@@ -79,7 +79,7 @@ public static class Scenes
 		ObjectPooling pool = Make("pooling").AddComponent<ObjectPooling>();
 		pool.greenPie = GameObject.Prefab(PiePrefab);
 		pool.coin = GameObject.Prefab(CoinPrefab);
-		pool.poopedGreenPie = new List<GameObject>();
+		pool.pooledPie = new List<GameObject>();
 		pool.pooledCoin = new List<GameObject>();
 
 		GameManager manager = Make("game manager").AddComponent<GameManager>();

@@ -67,9 +67,9 @@ public class GameManager : MonoBehaviour
 					PlayerPrefs.SetInt ("coin", PlayerPrefs.GetInt ("coin") - 100);
 					SetCoinText();
 					//fix loi khoang cach sau khi chet
-					for (int i = 0; i < ObjectPooling.instance.poopedGreenPie.Count; i++) 
+					for (int i = 0; i < ObjectPooling.instance.pooledPie.Count; i++) 
 					{
-						ObjectPooling.instance.poopedGreenPie [i].GetComponent<Collider2D> ().enabled = true;
+						ObjectPooling.instance.pooledPie [i].GetComponent<Collider2D> ().enabled = true;
 					}
 
 					// Respawn point is the horizontal middle of the screen at the top edge of the

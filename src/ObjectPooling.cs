@@ -14,7 +14,7 @@ public class ObjectPooling : MonoBehaviour {
 	public GameObject coin;
 
 
-	public List<GameObject> poopedGreenPie;
+	public List<GameObject> pooledPie;
 	public List<GameObject> pooledCoin;
 
 
@@ -22,17 +22,17 @@ public class ObjectPooling : MonoBehaviour {
 
 	//TempObject
 	GameObject genedPie;
-	GameObject fistPie;
-	Vector3 tempPos;
+	GameObject firstPie;
+	Vector3 startPos;
 	int distanceOffset;
-	int countTemp;
-	bool genNomal;
+	int rowCount;
+	bool genNormal;
 	int zeroPieException;
 	int sixPieException;
 	int randomCount;
 
 	int[] randomValue = { 2, 3, 4 };
-	int timeBetweenRadom;
+	int timeBetweenRandom;
 
 
 	void Awake () 
@@ -48,7 +48,7 @@ public class ObjectPooling : MonoBehaviour {
 
 			obj.transform.SetParent (transform);
 
-			poopedGreenPie.Add(obj);
+			pooledPie.Add(obj);
 
 			obj.SetActive(false);
 
@@ -70,16 +70,16 @@ public class ObjectPooling : MonoBehaviour {
 
 		}
 
-		countTemp = 0;
-		genNomal = false;
+		rowCount = 0;
+		genNormal = false;
 		zeroPieException = 0;
 
 
-		tempPos = new Vector3(0,Camera.main.ScreenToWorldPoint(Vector3.zero).y,0);
+		startPos = new Vector3(0,Camera.main.ScreenToWorldPoint(Vector3.zero).y,0);
 
 		// Picks 2, 3 or 4: the number of rows between rows that may use any pie type while under
 		// 100 M.
-		timeBetweenRadom = randomValue [Random.Range (0, randomValue.Length)];
+		timeBetweenRandom = randomValue [Random.Range (0, randomValue.Length)];
 	}
 
 
@@ -94,9 +94,9 @@ public class ObjectPooling : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (genNomal == true) 
+		if (genNormal == true) 
 		{
-			genNomal = false;
+			genNormal = false;
 			InvokeRepeating ("GenPie", 0, 1.75f);
 		}
 
@@ -105,11 +105,11 @@ public class ObjectPooling : MonoBehaviour {
 
 	public GameObject GetPie()
 	{
-		for (int i = 0; i < poopedGreenPie.Count; i++) 
+		for (int i = 0; i < pooledPie.Count; i++) 
 		{
 
-			if (poopedGreenPie [i].activeInHierarchy == false) {
-				return poopedGreenPie [i];
+			if (pooledPie [i].activeInHierarchy == false) {
+				return pooledPie [i];
 			}
 
 		}
@@ -119,13 +119,13 @@ public class ObjectPooling : MonoBehaviour {
 
 	public GameObject GetGreenPie()
 	{
-		for (int i = 0; i < poopedGreenPie.Count; i++) 
+		for (int i = 0; i < pooledPie.Count; i++) 
 		{
 
 			// Matches on the sprite name Pie.Awake set, so a pooled pie keeps the same colour for
 			// its whole life.
-			if (poopedGreenPie [i].activeInHierarchy == false && poopedGreenPie[i].GetComponent<SpriteRenderer>().sprite.name=="green pie") {
-				return poopedGreenPie [i];
+			if (pooledPie [i].activeInHierarchy == false && pooledPie[i].GetComponent<SpriteRenderer>().sprite.name=="green pie") {
+				return pooledPie [i];
 			}
 
 		}
@@ -135,11 +135,11 @@ public class ObjectPooling : MonoBehaviour {
 
 	public GameObject GetRedPie()
 	{
-		for (int i = 0; i < poopedGreenPie.Count; i++) 
+		for (int i = 0; i < pooledPie.Count; i++) 
 		{
 
-			if (poopedGreenPie [i].activeInHierarchy == false && poopedGreenPie[i].GetComponent<SpriteRenderer>().sprite.name=="red pie") {
-				return poopedGreenPie [i];
+			if (pooledPie [i].activeInHierarchy == false && pooledPie[i].GetComponent<SpriteRenderer>().sprite.name=="red pie") {
+				return pooledPie [i];
 			}
 
 		}
@@ -173,7 +173,7 @@ public class ObjectPooling : MonoBehaviour {
 
 			// The first row is a solid line of six green pies along the bottom of the view, giving
 			// a safe start.
-			if (countTemp == 0) {
+			if (rowCount == 0) {
 				genedPie = GetGreenPie ();
 				genedPie.transform.position = new Vector3 (Camera.main.ScreenToWorldPoint (Vector3.zero).x + 0.3f + i, Camera.main.ScreenToWorldPoint (Vector3.zero).y, 0);
 				genedPie.SetActive (true);
@@ -194,10 +194,9 @@ public class ObjectPooling : MonoBehaviour {
 						if (zeroPieException == 6) 
 						{
 							zeroPieException = 0;
-							GameObject temp;
-							temp = GetGreenPie ();
+							GameObject temp = GetGreenPie ();
 							if (temp != null) {
-								temp.transform.position = new Vector3 (Camera.main.ScreenToWorldPoint (Vector3.zero).x + 0.3f + Random.Range (0, 6), tempPos.y + distanceOffset);
+								temp.transform.position = new Vector3 (Camera.main.ScreenToWorldPoint (Vector3.zero).x + 0.3f + Random.Range (0, 6), startPos.y + distanceOffset);
 								temp.SetActive (true);
 							} else {
 								// Stops the whole row when no free green pie is left in the pool.
@@ -216,13 +215,13 @@ public class ObjectPooling : MonoBehaviour {
 
 							// The first pie filled in a row is always green, so each row has at
 							// least one safe landing.
-							if(fistPie == null)
+							if(firstPie == null)
 							{
 								genedPie=GetGreenPie ();
-								fistPie = genedPie;
+								firstPie = genedPie;
 							}
 
-							else if (randomCount == timeBetweenRadom) 
+							else if (randomCount == timeBetweenRandom) 
 							{
 								randomCount = 0;
 
@@ -238,10 +237,10 @@ public class ObjectPooling : MonoBehaviour {
 						} else if (GameManager.instance.distance >= 100 && GameManager.instance.distance < 200) {
 							randomCount = 0;
 
-							if(fistPie == null)
+							if(firstPie == null)
 							{
 								genedPie=GetGreenPie ();
-								fistPie = genedPie;
+								firstPie = genedPie;
 							}
 
 							else
@@ -252,10 +251,10 @@ public class ObjectPooling : MonoBehaviour {
 						//dieu kien o tren 200 M
 						} else if (GameManager.instance.distance >= 200) {
 
-							if(fistPie == null)
+							if(firstPie == null)
 							{
 								genedPie=GetGreenPie ();
-								fistPie = genedPie;
+								firstPie = genedPie;
 							}
 
 							else
@@ -282,7 +281,7 @@ public class ObjectPooling : MonoBehaviour {
 						if (genedPie != null) {
 							// Row height is the bottom of the first view plus distanceOffset, so
 							// rows go 0, 3, 6... units above it.
-							genedPie.transform.position = new Vector3 (Camera.main.ScreenToWorldPoint (Vector3.zero).x + 0.3f + i, tempPos.y + distanceOffset, 0);
+							genedPie.transform.position = new Vector3 (Camera.main.ScreenToWorldPoint (Vector3.zero).x + 0.3f + i, startPos.y + distanceOffset, 0);
 							genedPie.SetActive (true);
 						}
 						else 
@@ -324,15 +323,15 @@ public class ObjectPooling : MonoBehaviour {
 
 		}
 
-		countTemp++;
+		rowCount++;
 		zeroPieException = 0;
 		sixPieException = 0;
 		randomCount++;
-		fistPie = null; // fix khi random vo trong so pie dau tien goi laij ham Getpie
+		firstPie = null; // fix khi random vo trong so pie dau tien goi laij ham Getpie
 
-		if (countTemp == 4) {
+		if (rowCount == 4) {
 			CancelInvoke ("GenPie");
-			genNomal = true;
+			genNormal = true;
 		}
 
 		// Next row is 3 world units higher.

@@ -52,9 +52,9 @@ public class Jobs
 	public void PlayLoadsPoolsAFirstRowOfSixGreenPiesAndTheGameMusic()
 	{
 		string screen = Play.Game();
-		Assert.Equal(100, ObjectPooling.instance.poopedGreenPie.Count);
+		Assert.Equal(100, ObjectPooling.instance.pooledPie.Count);
 		Assert.Equal(50, ObjectPooling.instance.pooledCoin.Count);
-		var firstRow = ObjectPooling.instance.poopedGreenPie.Where(p => p.activeSelf && p.transform.position.y == Play.Bottom).ToList();
+		var firstRow = ObjectPooling.instance.pooledPie.Where(p => p.activeSelf && p.transform.position.y == Play.Bottom).ToList();
 		Assert.Equal(6, firstRow.Count);
 		Assert.All(firstRow, p => Assert.Equal("green pie", p.GetComponent<SpriteRenderer>().sprite.name));
 		Assert.Contains("music: game, volume 1, playing", screen);
@@ -91,7 +91,7 @@ public class Jobs
 	public void AnOrangePieGivesAPowerBounceAndItsEffect()
 	{
 		Play.Game();
-		ObjectPooling.instance.poopedGreenPie.Select(p => p.GetComponent<Pie>()).First(p => p.gameObject.activeSelf
+		ObjectPooling.instance.pooledPie.Select(p => p.GetComponent<Pie>()).First(p => p.gameObject.activeSelf
 			&& p.transform.position.y == Play.Bottom && Math.Abs(p.transform.position.x - Play.Player.transform.position.x) < 0.2f).pieType = PieType.orange;
 		Play.Until(() => !Play.Player.activeSelf);
 		Play.Until(() => Play.Player.activeSelf);
@@ -132,7 +132,7 @@ public class Jobs
 		Play.Game();
 		Play.Player.SetActive(false);
 		Program.Run("wait 120");
-		float[] Rows() => ObjectPooling.instance.poopedGreenPie.Where(p => p.activeSelf).Select(p => p.transform.position.y).Distinct().OrderBy(y => y).ToArray();
+		float[] Rows() => ObjectPooling.instance.pooledPie.Where(p => p.activeSelf).Select(p => p.transform.position.y).Distinct().OrderBy(y => y).ToArray();
 		Assert.Equal(new[] { -5f, -2, 1, 4, 7, 10 }, Rows());
 		Play.Player.transform.position = new Vector3(0, 8);
 		Program.Run("wait 1");

@@ -50,6 +50,6 @@ static class Play
 	// Every pie and coin back in the pool.
 	public static void Clear()
 	{
-		foreach (GameObject g in ObjectPooling.instance.poopedGreenPie.Concat(ObjectPooling.instance.pooledCoin)) g.SetActive(false);
+		foreach (GameObject g in ObjectPooling.instance.pooledPie.Concat(ObjectPooling.instance.pooledCoin)) g.SetActive(false);
 	}
 }

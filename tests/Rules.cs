@@ -78,14 +78,14 @@ public class Rules
 	{
 		Play.Game();
 		// Pies that are not green first, so that any pie taken at random is not green.
-		ObjectPooling.instance.poopedGreenPie.Sort((a, b) => Green(a).CompareTo(Green(b)));
+		ObjectPooling.instance.pooledPie.Sort((a, b) => Green(a).CompareTo(Green(b)));
 		bool red = false;
 		for (int row = 0; row < 1000; row++)
 		{
 			GameManager.instance.distance = row < 800 ? 99 : 200;
 			Play.Clear();
 			ObjectPooling.instance.GenPie();
-			string[] pies = ObjectPooling.instance.poopedGreenPie.Where(p => p.activeSelf).OrderBy(p => p.transform.position.x)
+			string[] pies = ObjectPooling.instance.pooledPie.Where(p => p.activeSelf).OrderBy(p => p.transform.position.x)
 				.Select(p => p.GetComponent<SpriteRenderer>().sprite.name).ToArray();
 			Assert.NotEmpty(pies);
 			if (row < 800) Assert.Equal("green pie", pies[0]);
@@ -99,7 +99,7 @@ public class Rules
 			Play.Clear();
 			ObjectPooling.instance.pooledCoin.ForEach(c => c.SetActive(true));
 			ObjectPooling.instance.GenPie();
-			float y = ObjectPooling.instance.poopedGreenPie.First(p => p.activeSelf).transform.position.y;
+			float y = ObjectPooling.instance.pooledPie.First(p => p.activeSelf).transform.position.y;
 			if (row > 0) Assert.Equal(last + 3, y, 3);
 			last = y;
 		}
