@@ -206,21 +206,21 @@ public class Pie : MonoBehaviour {
 		if (playerObj.activeInHierarchy == false) {
 
 			// nextLine flips on each landing. Distance counting resumes on every landing, but
-			// curretnLine only moves up when the pie is higher than the last one landed on.
+			// currentLine only moves up when the pie is higher than the last one landed on.
 			if (playerObj.GetComponent<PlayerController> ().nextLine == false) {
 				playerObj.GetComponent<PlayerController> ().nextLine = true;
 				GameManager.instance.canAchive = true;
-				playerObj.GetComponent<PlayerController> ().curretnLine = transform.position.y;
+				playerObj.GetComponent<PlayerController> ().currentLine = transform.position.y;
 
 			}
 
 			else if(playerObj.GetComponent<PlayerController> ().nextLine == true)
 			{
 
-				if (transform.position.y > playerObj.GetComponent<PlayerController> ().curretnLine) {
+				if (transform.position.y > playerObj.GetComponent<PlayerController> ().currentLine) {
 					playerObj.GetComponent<PlayerController> ().nextLine = false;
 					GameManager.instance.canAchive = true;
-					playerObj.GetComponent<PlayerController> ().curretnLine = transform.position.y;
+					playerObj.GetComponent<PlayerController> ().currentLine = transform.position.y;
 
 
 

@@ -12,7 +12,7 @@ public class PlayerController : MonoBehaviour
 
 
 	[HideInInspector]
-	public float curretnLine;
+	public float currentLine;
 	[HideInInspector]
 	public float currentLine1;
 	[HideInInspector]
@@ -29,8 +29,8 @@ public class PlayerController : MonoBehaviour
 
 	public GameObject powerEffect;
 
-	int temp1;
-	int temp2;
+	int oldTop0;
+	int oldTop1;
 	bool newTop0;
 	bool newTop1;
 
@@ -46,7 +46,7 @@ public class PlayerController : MonoBehaviour
 
 		spr = GetComponent<SpriteRenderer> ();
 
-		curretnLine = -1;
+		currentLine = -1;
 
 	}
 
@@ -167,21 +167,21 @@ public class PlayerController : MonoBehaviour
 		GameManager.instance.SetDistanceFinish (); 
 
 		// Old top0 and top1 are read first so a new best can move them down to top1 and top2.
-		temp1 = PlayerPrefs.GetInt ("top0");
-		temp2=PlayerPrefs.GetInt ("top1");
+		oldTop0 = PlayerPrefs.GetInt ("top0");
+		oldTop1=PlayerPrefs.GetInt ("top1");
 
 
 		if (PlayerPrefs.GetInt ("top0") < GameManager.instance.distance) 
 		{
 			PlayerPrefs.SetInt ("top0", GameManager.instance.distance);
-			PlayerPrefs.SetInt ("top1", temp1);
-			PlayerPrefs.SetInt ("top2", temp2);
+			PlayerPrefs.SetInt ("top1", oldTop0);
+			PlayerPrefs.SetInt ("top2", oldTop1);
 		} 
 
 		else if(GameManager.instance.distance<PlayerPrefs.GetInt("top0") && GameManager.instance.distance>PlayerPrefs.GetInt("top1"))
 		{
 			PlayerPrefs.SetInt ("top1", GameManager.instance.distance);
-			PlayerPrefs.SetInt ("top2", temp2);
+			PlayerPrefs.SetInt ("top2", oldTop1);
 		}
 
 		else if(GameManager.instance.distance<PlayerPrefs.GetInt("top1") && GameManager.instance.distance> PlayerPrefs.GetInt("top2"))
@@ -253,11 +253,11 @@ public class PlayerController : MonoBehaviour
 
 	public void SetPlayerInfrontPie()
 	{
-			Invoke ("LayerHight",0.2f);
+			Invoke ("LayerHigh",0.2f);
 	}
 
 	//di nhien coi no la hieu ung thoi
-	void LayerHight()
+	void LayerHigh()
 	{
 		spr.sortingOrder = 100;
 	}
