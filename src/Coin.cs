@@ -30,7 +30,7 @@ public class Coin: MonoBehaviour {
 			
 		// Only a coin outside the camera frustum is recycled, so one still on screen is never
 		// removed mid-view.
-		if (CanBeSaw () == false) {
+		if (CanBeSeen () == false) {
 			if (transform.position.y < Camera.main.ScreenToWorldPoint (Vector3.zero).y - 2) {
 				this.gameObject.SetActive (false);
 			}
@@ -42,7 +42,7 @@ public class Coin: MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 
-	private bool CanBeSaw() {
+	private bool CanBeSeen() {
 		planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
 		if (GeometryUtility.TestPlanesAABB(planes,col.bounds)) {
 			return true;

@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
 				Time.timeScale = 1;
 
 				SoundManager.instance.source.Stop ();
-				SoundManager.instance.SoundSysten ();
+				SoundManager.instance.SoundSystem ();
 				SoundManager.instance.PlayBG ();
 
 				Application.LoadLevel ("Menu");

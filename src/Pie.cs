@@ -82,7 +82,7 @@ public class Pie : MonoBehaviour {
 
 	void Update()
 	{
-		if (CanBeSaw () == false) {
+		if (CanBeSeen () == false) {
 			if (transform.position.y < Camera.main.ScreenToWorldPoint (Vector3.zero).y - 2) {
 				this.gameObject.SetActive (false);
 			}
@@ -296,7 +296,7 @@ public class Pie : MonoBehaviour {
 
 	}
 
-	private bool CanBeSaw() {
+	private bool CanBeSeen() {
 		planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
 		if (GeometryUtility.TestPlanesAABB(planes,col.bounds)) {
 			return true;

@@ -21,7 +21,7 @@ public class SoundManager : MonoBehaviour
 
         // This also runs on a copy being destroyed, because Destroy waits until the end of the
         // frame. It needs Menu.instance set.
-        SoundSysten();
+        SoundSystem();
     }
 
     public void PlayBG()
@@ -31,7 +31,7 @@ public class SoundManager : MonoBehaviour
         source.loop = true;
     }
 
-    public void SoundSysten()
+    public void SoundSystem()
     {
         // A missing key reads as 0, so sound starts on; 1 means muted.
         switch (PlayerPrefs.GetInt("sound"))
